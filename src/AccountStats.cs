@@ -53,7 +53,7 @@ namespace IxleLia.DataTypes
             public SubscriptionStats(XElement subscriptionElement)
             {
                 SubscriptionID = subscriptionElement.GetAttributeValue("SubscriptionID", -1);
-                SubscriptionName = subscriptionElement.GetAttributeValue("SubscriptionID", string.Empty);
+                SubscriptionName = subscriptionElement.GetAttributeValue("SubscriptionName", string.Empty);
                 Count = subscriptionElement.GetAttributeValue("Count", -1);
             }
         }

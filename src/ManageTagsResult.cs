@@ -41,7 +41,7 @@ namespace IxleLia.DataTypes
             if (skipTags != null)
                 SkippedTags = skipTags.Descendants("Tag").Select(t => new TagObject()
                 {
-                    ID = t.GetAttributeValue("", string.Empty),
+                    ID = t.GetAttributeValue("ID", string.Empty),
                     Tag = t.Value
                 }).ToList();
 

@@ -6,6 +6,7 @@ namespace IxleLia.DataTypes
     /// <summary>
     /// One tag send result; Count stays text as received.
     /// </summary>
+    [DataContract]
     public class SendtoClientsByTagResult
     {
         #region Properties
