@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
-using System.Xml;
 using System.Xml.Linq;
 using IxleLia.DataTypes;
 using Xunit;
@@ -25,13 +24,6 @@ namespace IxleLia.DataTypes.Tests
             }
         }
 
-        private static XmlNode Node(string xml)
-        {
-            XmlDocument doc = new XmlDocument();
-            doc.LoadXml(xml);
-            return doc.DocumentElement;
-        }
-
         [Fact]
         public void ReplyTypes_SurviveTheSerializer()
         {
@@ -49,9 +41,9 @@ namespace IxleLia.DataTypes.Tests
             Assert.Equal(1, stats.TotalCount);
             Assert.Equal((3, "Outages", 40), (stats.Subscriptions[0].SubscriptionID, stats.Subscriptions[0].SubscriptionName, stats.Subscriptions[0].Count));
 
-            SendToClientsResult clients = RoundTrip(new SendToClientsResult(Node("<R><Type>Outage</Type><TimeFrame>Now</TimeFrame><Count>12</Count></R>")));
+            SendToClientsResult clients = RoundTrip(new SendToClientsResult(XmlReplyTests.Node("<R><Type>Outage</Type><TimeFrame>Now</TimeFrame><Count>12</Count></R>")));
             Assert.Equal(("Outage", "Now", "12"), (clients.Type, clients.TimeFrame, clients.Count));
-            SendtoClientsByTagResult byTag = RoundTrip(new SendtoClientsByTagResult(Node("<R><Type>Tag</Type><TimeFrame>Today</TimeFrame><Count>3</Count></R>")));
+            SendtoClientsByTagResult byTag = RoundTrip(new SendtoClientsByTagResult(XmlReplyTests.Node("<R><Type>Tag</Type><TimeFrame>Today</TimeFrame><Count>3</Count></R>")));
             Assert.Equal(("Tag", "Today", "3"), (byTag.Type, byTag.TimeFrame, byTag.Count));
             Assert.Equal(SendStatus.NotSent, RoundTrip(SendStatus.NotSent));
         }

@@ -17,13 +17,13 @@ namespace IxleLia.DataTypes.Tests
 
         public StandInFixture()
         {
-            Insert("INSERT INTO TextingSettings (UtilityId, ReturnMessages) VALUES (@UtilityId, @ReturnMessages)",
+            Insert("INSERT INTO TextingSettings (UtilityId, ReturnMessages) VALUES (@p0, @p1)",
                 "0000", Templates(("Success", "Default success for {name}"), ("Help", "Call {phone}")));
-            Insert("INSERT INTO TextingSettings (UtilityId, ReturnMessages) VALUES (@UtilityId, @ReturnMessages)",
+            Insert("INSERT INTO TextingSettings (UtilityId, ReturnMessages) VALUES (@p0, @p1)",
                 "U1", Templates(("Success", "Thanks {NAME}!{newln}Call {phone} or {login}"), ("KeywordsList", "Keywords: {keywd}"), ("Help", " ")));
-            Insert("INSERT INTO Utility (UtilityId, FormalName, OutageNumber) VALUES (@UtilityId, @FormalName, @OutageNumber)",
+            Insert("INSERT INTO Utility (UtilityId, FormalName, OutageNumber) VALUES (@p0, @p1, @p2)",
                 "U1", "City Power", "+1 555 123 4567");
-            Insert("INSERT INTO Utility (UtilityId, FormalName, OutageNumber) VALUES (@UtilityId, @FormalName, @OutageNumber)",
+            Insert("INSERT INTO Utility (UtilityId, FormalName, OutageNumber) VALUES (@p0, @p1, @p2)",
                 "U2", " ", "");
         }
 
@@ -40,9 +40,8 @@ namespace IxleLia.DataTypes.Tests
             using (SqlCommand cmd = new SqlCommand(sql))
             using (DataAccess dataAccess = new DataAccess())
             {
-                string[] names = sql.Substring(sql.IndexOf("VALUES")).Split(new[] { '(', ',', ' ', ')' }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < values.Length; i++)
-                    cmd.Parameters.AddWithValue(names[i + 1], values[i]);
+                    cmd.Parameters.AddWithValue("@p" + i, values[i]);
                 dataAccess.runSqlCommandScalar<object>(cmd);
             }
         }

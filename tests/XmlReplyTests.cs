@@ -12,7 +12,7 @@ namespace IxleLia.DataTypes.Tests
     /// </summary>
     public class XmlReplyTests
     {
-        private static XmlNode Node(string xml)
+        internal static XmlNode Node(string xml)
         {
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(xml);
