@@ -10,7 +10,7 @@ namespace LANSARAUtilityServices
     /// </summary>
     public class DataAccess : IDisposable
     {
-        public const string ConnectionStringName = "LANSARAUtilityServices";
+        private const string ConnectionStringName = "LANSARAUtilityServices";
 
         private readonly SqlConnection _connection;
 
