@@ -130,9 +130,10 @@ namespace IxleLia.DataTypes
                 // An absent or blank custom template falls back to the shared defaults.
                 if (string.IsNullOrWhiteSpace(customReturnMessage))
                 {
-                    // Defaults load once and then stay cached in the static list.
+                    // Defaults load once and then stay cached in the static list; blank defaults
+                    // give no text.
                     LoadDefaultReturnMessages();
-                    foreach (ReturnMessageInfo messageInfo in DefaultReturnMessages.Where(msgInfo => msgInfo.Type == messageType.ToString()))
+                    foreach (ReturnMessageInfo messageInfo in (DefaultReturnMessages ?? new List<ReturnMessageInfo>()).Where(msgInfo => msgInfo.Type == messageType.ToString()))
                     {
                         customReturnMessage = messageInfo.Value;
                         break;

@@ -51,7 +51,7 @@ namespace IxleLia.DataTypes
 					sendResult.MessageID = statusElement.GetElementValue("DeferID", -1);
 
 				// Status text is "status:note"; only the part before the first colon is parsed.
-				string[] statusParts = statusElement.GetElementValue("Status", string.Empty).Split(new char[] { ':' });
+				string[] statusParts = statusElement.GetElementValue("Status", string.Empty).Split(new char[] { ':' }, 2);
 				// Split always returns at least one part, so this never skips.
 				if (statusParts.Length < 1)
 					continue;
@@ -59,7 +59,7 @@ namespace IxleLia.DataTypes
 				SendStatus sendStatus;
 				sendResult.Status = Enum.TryParse(statusParts[0], true, out sendStatus) ? sendStatus : SendStatus.Unknown;
 
-				// Text after a second colon is ignored.
+				// The note keeps any colons of its own.
 				if (statusParts.Length > 1)
 					sendResult.StatusNote = statusParts[1];
 

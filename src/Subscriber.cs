@@ -41,10 +41,10 @@ namespace IxleLia.DataTypes
                 string.Empty : dr.Field<string>("Carrier");
             this.JoinDate = !dr.Table.Columns.Contains("JoinDate") ?
                 DateTime.MinValue : dr.Field<DateTime>("JoinDate");
-            // Field<Int32> throws on a DBNull cell in an existing column, and the same holds for
-            // each DateTime column below.
+            // A DBNull SendID, LastSendDate or QuitDate takes the fallback; a DBNull JoinDate or
+            // MonthlyDownlodCount throws.
             this.SendID = !dr.Table.Columns.Contains("SendID") ?
-                -1 : dr.Field<Int32>("SendID");
+                -1 : dr.Field<Int32?>("SendID") ?? -1;
             this.SubscriberName = !dr.Table.Columns.Contains("SubscriberName") ?
                 string.Empty : dr.Field<string>("SubscriberName");
             this.MonthlyDownlodCount = !dr.Table.Columns.Contains("MonthlyDownlodCount") ?
@@ -52,9 +52,9 @@ namespace IxleLia.DataTypes
             this.LastSendStatus = !dr.Table.Columns.Contains("LastSendStatus") ?
                 string.Empty : dr.Field<string>("LastSendStatus");
             this.LastSendDate = !dr.Table.Columns.Contains("LastSendDate") ?
-                DateTime.MinValue : dr.Field<DateTime>("LastSendDate");
+                DateTime.MinValue : dr.Field<DateTime?>("LastSendDate") ?? DateTime.MinValue;
             this.QuitDate = !dr.Table.Columns.Contains("QuitDate") ?
-                DateTime.MinValue : dr.Field<DateTime>("QuitDate");
+                DateTime.MinValue : dr.Field<DateTime?>("QuitDate") ?? DateTime.MinValue;
             this.QuitBecause = !dr.Table.Columns.Contains("QuitBecause") ?
                 string.Empty : dr.Field<string>("QuitBecause");
             string doc = !dr.Table.Columns.Contains("JoinFrom") ?

@@ -74,6 +74,15 @@ namespace IxleLia.DataTypes.Tests
             Assert.False(subscriber.Active);
             Assert.Equal(("S1", "5551234567", 8, Day, "moved"), (subscriber.SubscriptionID, subscriber.CellNumber, subscriber.SendID, subscriber.QuitDate, subscriber.QuitBecause));
             Assert.Equal((FromCode.MO, FromCode.UNKNOWN), (subscriber.JoinedFrom, subscriber.QuitFrom));
+
+            // Nothing sent yet and not quit: null cells take the fallbacks.
+            DataTable table = new DataTable();
+            table.Columns.Add("SendID", typeof(int));
+            table.Columns.Add("LastSendDate", typeof(DateTime));
+            table.Columns.Add("QuitDate", typeof(DateTime));
+            table.Rows.Add(DBNull.Value, DBNull.Value, DBNull.Value);
+            subscriber = new Subscriber(table.Rows[0]);
+            Assert.Equal((-1, DateTime.MinValue, DateTime.MinValue), (subscriber.SendID, subscriber.LastSendDate, subscriber.QuitDate));
         }
 
         [Fact]

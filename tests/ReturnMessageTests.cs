@@ -27,7 +27,7 @@ namespace IxleLia.DataTypes.Tests
                 "U2", " ", "");
         }
 
-        private static string Templates(params (string Type, string Value)[] templates)
+        internal static string Templates(params (string Type, string Value)[] templates)
         {
             string xml = "<ArrayOfReturnMessageInfo>";
             foreach (var template in templates)
@@ -35,7 +35,7 @@ namespace IxleLia.DataTypes.Tests
             return xml + "</ArrayOfReturnMessageInfo>";
         }
 
-        private static void Insert(string sql, params string[] values)
+        internal static void Insert(string sql, params string[] values)
         {
             using (SqlCommand cmd = new SqlCommand(sql))
             using (DataAccess dataAccess = new DataAccess())
@@ -73,6 +73,19 @@ namespace IxleLia.DataTypes.Tests
         {
             Assert.Equal("Call (555) 123-4567", ReturnMessage.GetRtnMsg(ReturnMessage.CustRtnMsgType.Help, "U1"));
             Assert.Equal(string.Empty, ReturnMessage.GetRtnMsg(ReturnMessage.CustRtnMsgType.Welcome, "U1"));
+
+            // Blank defaults give no text.
+            StandInFixture.Insert("UPDATE TextingSettings SET ReturnMessages = @p0 WHERE UtilityId = @p1", "", "0000");
+            ReturnMessage.DefaultReturnMessages = null;
+            try
+            {
+                Assert.Equal(string.Empty, ReturnMessage.GetRtnMsg(ReturnMessage.CustRtnMsgType.Welcome, "U1"));
+            }
+            finally
+            {
+                StandInFixture.Insert("UPDATE TextingSettings SET ReturnMessages = @p0 WHERE UtilityId = @p1",
+                    StandInFixture.Templates(("Success", "Default success for {name}"), ("Help", "Call {phone}")), "0000");
+            }
         }
 
         [Fact]

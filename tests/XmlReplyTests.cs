@@ -126,7 +126,7 @@ namespace IxleLia.DataTypes.Tests
             Assert.Equal(new DateTime(2024, 3, 1, 10, 30, 0), result.TimeStamp);
             Assert.Equal(new[] { 10, 20, 30, -1 }, result.SendResults.Select(r => r.MessageID));
             Assert.Equal(new[] { SendStatus.Sent, SendStatus.Queued, SendStatus.NotSent, SendStatus.Unknown }, result.SendResults.Select(r => r.Status));
-            Assert.Equal(new[] { "delivered", string.Empty, "blocked", string.Empty }, result.SendResults.Select(r => r.StatusNote));
+            Assert.Equal(new[] { "delivered:late", string.Empty, "blocked", string.Empty }, result.SendResults.Select(r => r.StatusNote));
             Assert.Equal("5557654321", result.SendResults[1].CellNumber);
         }
 
