@@ -15,10 +15,12 @@ namespace IxleLia.DataTypes.Tests
     {
         private readonly TcpListener _listener = SqlServerStandIn.Program.Start(14331, "Schema.sql");
 
+        internal static readonly string DefaultTemplates = Templates(("Success", "Default success for {name}"), ("Help", "Call {phone}"));
+
         public StandInFixture()
         {
             Insert("INSERT INTO TextingSettings (UtilityId, ReturnMessages) VALUES (@p0, @p1)",
-                "0000", Templates(("Success", "Default success for {name}"), ("Help", "Call {phone}")));
+                "0000", DefaultTemplates);
             Insert("INSERT INTO TextingSettings (UtilityId, ReturnMessages) VALUES (@p0, @p1)",
                 "U1", Templates(("Success", "Thanks {NAME}!{newln}Call {phone} or {login}"), ("KeywordsList", "Keywords: {keywd}"), ("Help", " ")));
             Insert("INSERT INTO Utility (UtilityId, FormalName, OutageNumber) VALUES (@p0, @p1, @p2)",
@@ -27,7 +29,7 @@ namespace IxleLia.DataTypes.Tests
                 "U2", " ", "");
         }
 
-        internal static string Templates(params (string Type, string Value)[] templates)
+        private static string Templates(params (string Type, string Value)[] templates)
         {
             string xml = "<ArrayOfReturnMessageInfo>";
             foreach (var template in templates)
@@ -83,8 +85,7 @@ namespace IxleLia.DataTypes.Tests
             }
             finally
             {
-                StandInFixture.Insert("UPDATE TextingSettings SET ReturnMessages = @p0 WHERE UtilityId = @p1",
-                    StandInFixture.Templates(("Success", "Default success for {name}"), ("Help", "Call {phone}")), "0000");
+                StandInFixture.Insert("UPDATE TextingSettings SET ReturnMessages = @p0 WHERE UtilityId = @p1", StandInFixture.DefaultTemplates, "0000");
             }
         }
 
