@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using IxleLia.DataTypes;
 
 namespace IxleLia.DataTypes
 {

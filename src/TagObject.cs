@@ -1,7 +1,5 @@
 using System;
 using System.Data;
-using System.Linq;
-using IxleLia.DataTypes;
 
 
 namespace IxleLia.DataTypes

@@ -1,11 +1,9 @@
 using System;
-using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml;
 using System.Xml.Linq;
 using System.Data;
 using System.Globalization;
-using IxleLia.DataTypes;
 
 namespace IxleLia.DataTypes
 {
