@@ -26,9 +26,9 @@ namespace IxleLia.DataTypes
         {
             // Only Clients elements with a readable Count attribute are kept; those without one
             // are dropped.
-            Subscriptions = (from con in accountStatsElement.Elements("Clients")
-                             where con.GetAttributeValue("Count", -1) != -1
-                             select new SubscriptionStats(con)).ToList();
+            Subscriptions = (from clients in accountStatsElement.Elements("Clients")
+                             where clients.GetAttributeValue("Count", -1) != -1
+                             select new SubscriptionStats(clients)).ToList();
             // TotalCount is the number of subscriptions kept, not the sum of their Count values.
             TotalCount = Subscriptions.Count;
         }

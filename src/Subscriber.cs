@@ -56,18 +56,18 @@ namespace IxleLia.DataTypes
                 DateTime.MinValue : dr.Field<DateTime?>("QuitDate") ?? DateTime.MinValue;
             this.QuitBecause = !dr.Table.Columns.Contains("QuitBecause") ?
                 string.Empty : dr.Field<string>("QuitBecause");
-            string doc = !dr.Table.Columns.Contains("JoinFrom") ?
+            string fromText = !dr.Table.Columns.Contains("JoinFrom") ?
                 string.Empty : dr.Field<string>("JoinFrom");
             FromCode fromCode;
             // Matching ignores case, so "api" becomes API, and a missing column, null or unknown
             // text all end as UNKNOWN.
-            if (!Enum.TryParse<FromCode>(doc, true, out fromCode))
+            if (!Enum.TryParse<FromCode>(fromText, true, out fromCode))
                 fromCode = FromCode.UNKNOWN;
             this.JoinedFrom = fromCode;
             // The same local is reused for QuitFrom; the TryParse above resets it on each call.
-            doc = !dr.Table.Columns.Contains("QuitFrom") ?
+            fromText = !dr.Table.Columns.Contains("QuitFrom") ?
                  string.Empty : dr.Field<string>("QuitFrom");
-            if (!Enum.TryParse<FromCode>(doc, true, out fromCode))
+            if (!Enum.TryParse<FromCode>(fromText, true, out fromCode))
                 fromCode = FromCode.UNKNOWN;
             this.QuitFrom = fromCode;
         }
